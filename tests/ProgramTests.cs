@@ -8,7 +8,7 @@ namespace Tests
     public class ProgramTests
     {
         // The stand-in reads USB5100_FLUX natively, so the program runs as its own process.
-        static string Run(string flux)
+        static (string, int) Run(string flux)
         {
             var start = new ProcessStartInfo("dotnet", "CSharpConsole.dll")
             {
@@ -21,7 +21,7 @@ namespace Tests
             using var process = Process.Start(start);
             string output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
-            return output;
+            return (output, process.ExitCode);
         }
 
         [Fact]
@@ -29,19 +29,19 @@ namespace Tests
         {
             string flux = Path.GetTempFileName();
             File.WriteAllLines(flux, new[] { "1.25", "2.5", "-0.75", "3", "0.125" });
-            Assert.Equal("PC5180 stand-in, stubs/usb5100.c\n1.25\n2.5\n-0.75\n3\n0.125\n", Run(flux));
+            Assert.Equal(("PC5180 stand-in, stubs/usb5100.c\n1.25\n2.5\n-0.75\n3\n0.125\n", 0), Run(flux));
         }
 
         [Fact]
         public void ReportsNoMeter()
         {
-            Assert.Equal("Unable to connect to PC5180: (Unable to find PC5180 on USB)\n", Run(null));
+            Assert.Equal(("Unable to connect to PC5180: (Unable to find PC5180 on USB)\n", 1), Run(null));
         }
 
         [Fact]
         public void AnswersNotConnectedForNonPositiveHandle()
         {
-            Assert.Equal(string.Concat(System.Linq.Enumerable.Repeat("Not Connected\n", 6)), Run("/nonexistent/flux.txt"));
+            Assert.Equal(string.Concat(System.Linq.Enumerable.Repeat("Not Connected\n", 6)), Run("/nonexistent/flux.txt").Item1);
         }
     }
 }

@@ -15,8 +15,8 @@ namespace CSharpConsole
             catch (Exception e)
             {
                 // Exit stops here so execution never reaches the command calls with connector
-                // still null; the process reports exit code 0 even on failure.
-                Console.WriteLine("Unable to connect to PC5180: (" + e.Message + ")"); Environment.Exit(0);
+                // still null.
+                Console.WriteLine("Unable to connect to PC5180: (" + e.Message + ")"); Environment.Exit(1);
             }
             Console.WriteLine(connector.executeScpiCommand("*IDN?"));
             for (int i = 0; i < 5; i++)
