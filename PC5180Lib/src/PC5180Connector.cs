@@ -14,7 +14,7 @@ namespace PC5180Lib
         private static extern int closeUSB5100(int usb5100ID);
 
         [DllImport("usb5100.dll", EntryPoint = "scpiCommand")]
-        private static extern int scpiCommand(int usb5100ID, [MarshalAs(UnmanagedType.LPStr)] string s, StringBuilder result, int len);
+        private static extern int scpiCommand(int usb5100ID, [MarshalAs(UnmanagedType.LPStr)] string cmd, StringBuilder result, int len);
         public PC5180Connector()
         {
             // A zero handle from the driver means no instrument was found, so construction fails
@@ -29,7 +29,7 @@ namespace PC5180Lib
             // Any exception from the driver while closing is discarded.
             try
             { closeUSB5100(usbID); }
-            catch (Exception ex) { }
+            catch (Exception) { }
         }
         public string executeScpiCommand(string cmd)
         {
